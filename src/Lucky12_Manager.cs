@@ -622,6 +622,7 @@ public class Lucky12_Manager : MonoBehaviour
                 objEvent.AddField("AC", CHECK_AC());
 
                 SocketHandler.Inst.SendData(objEvent);
+                Last_Bet_Amount = int.Parse(TxtPlayChips.text);
 
                 // Stored to this device so the bet can be restored or repeated after a rejoin.
                 PlayerPrefs.SetString("lastChips12card_data", data.ToString());

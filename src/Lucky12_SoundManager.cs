@@ -54,12 +54,10 @@ public class Lucky12_SoundManager : MonoBehaviour
         SFXAdio_spin.clip = SFX[clipID];
         SFXAdio_spin.Play();
     }
-    /// <summary>
-    /// The spin source is not included, so spin sounds keep playing while muted.
-    /// </summary>
     internal void MuteUnmuteAudio(bool tag)
     {
         BGAudio.mute = tag;
         SFXAudio.mute = tag;
+        SFXAdio_spin.mute = tag;
     }
 }
