@@ -103,7 +103,7 @@ public static class Program
         foreach (GameObject obj in Host.Objects)
         {
             AudioSource audio = obj.GetComponent<AudioSource>();
-            if (audio != null && audio.isPlaying) { sounds.Add(obj.name + "=" + audio.clip.name + (audio.mute ? " (muted)" : "")); }
+            if (audio != null && audio.isPlaying) { sounds.Add(obj.name + "=" + audio.clip.name); }
             if (!VISIBLE(obj.transform)) { continue; }
             Text text = obj.GetComponent<Text>();
             if (text != null && text.text != "") { texts.Add(obj.name + "=" + text.text); }

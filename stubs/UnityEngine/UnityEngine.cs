@@ -226,7 +226,7 @@ namespace UnityEngine
             {
                 while (Invokes.Contains(i) && i.Due <= Time.time)
                 {
-                    if (i.Rate > 0) { i.Due += i.Rate; } else { Invokes.Remove(i); }
+                    i.Due += i.Rate;
                     i.Target.Call(i.Method);
                 }
             }
