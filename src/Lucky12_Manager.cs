@@ -283,6 +283,7 @@ public class Lucky12_Manager : MonoBehaviour
                 // Box indices and bet amounts are stored as two parallel arrays, and entry i of
                 // one belongs to entry i of the other.
                 JSONObject Rawdata1 = new JSONObject(PlayerPrefs.GetString("lastBet12card_data"));
+                Last_BETBOX_LIST.Clear();
 
                 for (int i = 0; i < Rawdata.Count; i++)
                 {
@@ -311,6 +312,7 @@ public class Lucky12_Manager : MonoBehaviour
                 {
                     JSONObject Rawdata = new JSONObject(PlayerPrefs.GetString("lastChips12card_data"));
                     JSONObject Rawdata1 = new JSONObject(PlayerPrefs.GetString("lastBet12card_data"));
+                    Last_BETBOX_LIST.Clear();
 
                     for (int i = 0; i < Rawdata.Count; i++)
                     {
@@ -327,8 +329,8 @@ public class Lucky12_Manager : MonoBehaviour
 
                     DISABLE_BUTTON_AFTER_10SEC(false);
                     // Subtracts the restored bet shown in TxtPlayChips from the balance on screen;
-                    // both fields must hold integer text or int.Parse throws.
-                    TxtTotalBalance.text = (int.Parse(TxtTotalBalance.text) - int.Parse(TxtPlayChips.text)).ToString();
+                    // the balance may hold a fraction, TxtPlayChips holds integer text.
+                    TxtTotalBalance.text = (double.Parse(TxtTotalBalance.text) - int.Parse(TxtPlayChips.text)).ToString();
                 }
             }
         }

@@ -59,9 +59,9 @@ public class GameTests : IDisposable
         Assert.True(SpinWait.SpinUntil(() => received.Count > 0, 5000));
         Host.Frame(0);
     }
-    void Join(string take = "false", string state = "new_round", int timer = 0, int bet = 0)
+    void Join(string take = "false", string state = "new_round", int timer = 0, int bet = 0, string wallet = "1000")
     {
-        Send("LUCKY_CARD_12_GAME_INFO", $$"""{"take":{{take}},"game_state":"{{state}}","timer":{{timer}},"game_id":"G1","win_card":"c-11","total_wallet":1000,"user_total_bet":{{bet}},"win":0,"next_deal_time":"10:30","bet_config":{"min":{"in":10,"out":20},"max":{"in":500,"out":600} },"last_win_cards":{{HISTORY}}}""");
+        Send("LUCKY_CARD_12_GAME_INFO", $$"""{"take":{{take}},"game_state":"{{state}}","timer":{{timer}},"game_id":"G1","win_card":"c-11","total_wallet":{{wallet}},"user_total_bet":{{bet}},"win":0,"next_deal_time":"10:30","bet_config":{"min":{"in":10,"out":20},"max":{"in":500,"out":600} },"last_win_cards":{{HISTORY}}}""");
     }
     void Betting(int timer = 30)
     {
@@ -314,5 +314,7 @@ public class GameTests : IDisposable
         Join("false", "game_timer_start", 20, 10);
         Assert.Equal("10 10 990", Texts("c-12 bet", "TxtPlayChips", "TxtTotalBalance"));
         Assert.False(M.BTN_BET.interactable);
+        Join("false", "game_timer_start", 20, 10, "1000.5");
+        Assert.Equal("10 10 990.5", Texts("c-12 bet", "TxtPlayChips", "TxtTotalBalance"));
     }
 }
