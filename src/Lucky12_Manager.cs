@@ -213,9 +213,9 @@ public class Lucky12_Manager : MonoBehaviour
             // history and spinner stay as they are.
             if (PlayerPrefs.HasKey("LastHist12Card_Data"))
             {
-                JSONObject LustHst_Data = new JSONObject(PlayerPrefs.GetString("LastHist12Card_Data"));
+                JSONObject LastHist_Data = new JSONObject(PlayerPrefs.GetString("LastHist12Card_Data"));
 
-                string[] value = LustHst_Data["last_win_cards"][9].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|')[0].Split('-');
+                string[] value = LastHist_Data["last_win_cards"][9].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|')[0].Split('-');
                 string winC = value[0];
                 int winV = int.Parse(value[1]);
 
@@ -231,7 +231,7 @@ public class Lucky12_Manager : MonoBehaviour
                 SHOW_SPINED_VALUE();
                 SET_SPIN_AT_START(WinCardType, WinCardName);
 
-                Lucky12_CardHistoryManager.Inst.SET_HISTO(LustHst_Data);
+                Lucky12_CardHistoryManager.Inst.SET_HISTO(LastHist_Data);
             }
         }
 
@@ -279,18 +279,18 @@ public class Lucky12_Manager : MonoBehaviour
             BTN_TAKE.interactable = true;
             if (PlayerPrefs.HasKey("lastChips12card_data"))
             {
-                JSONObject Rawdata = new JSONObject(PlayerPrefs.GetString("lastChips12card_data"));
+                JSONObject box_indexes = new JSONObject(PlayerPrefs.GetString("lastChips12card_data"));
                 // Box indices and bet amounts are stored as two parallel arrays, and entry i of
                 // one belongs to entry i of the other.
-                JSONObject Rawdata1 = new JSONObject(PlayerPrefs.GetString("lastBet12card_data"));
+                JSONObject bet_values = new JSONObject(PlayerPrefs.GetString("lastBet12card_data"));
                 Last_BETBOX_LIST.Clear();
 
-                for (int i = 0; i < Rawdata.Count; i++)
+                for (int i = 0; i < box_indexes.Count; i++)
                 {
                     // Each stored index points into AllBox_LIST, so the box order in that list
                     // must not change between sessions.
-                    Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(Rawdata[i].ToString())]);
-                    Last_BETBOX_LIST[i].My_Last_BetValue = Rawdata1[i].ToString().Trim(Casino_Config.Inst.trim_char_arry);
+                    Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(box_indexes[i].ToString())]);
+                    Last_BETBOX_LIST[i].My_Last_BetValue = bet_values[i].ToString().Trim(Casino_Config.Inst.trim_char_arry);
                 }
 
                 TxtPlayChips.text = "0";
@@ -310,14 +310,14 @@ public class Lucky12_Manager : MonoBehaviour
             {
                 if (PlayerPrefs.HasKey("lastChips12card_data"))
                 {
-                    JSONObject Rawdata = new JSONObject(PlayerPrefs.GetString("lastChips12card_data"));
-                    JSONObject Rawdata1 = new JSONObject(PlayerPrefs.GetString("lastBet12card_data"));
+                    JSONObject box_indexes = new JSONObject(PlayerPrefs.GetString("lastChips12card_data"));
+                    JSONObject bet_values = new JSONObject(PlayerPrefs.GetString("lastBet12card_data"));
                     Last_BETBOX_LIST.Clear();
 
-                    for (int i = 0; i < Rawdata.Count; i++)
+                    for (int i = 0; i < box_indexes.Count; i++)
                     {
-                        Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(Rawdata[i].ToString())]);
-                        Last_BETBOX_LIST[i].My_Last_BetValue = Rawdata1[i].ToString().Trim(Casino_Config.Inst.trim_char_arry);
+                        Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(box_indexes[i].ToString())]);
+                        Last_BETBOX_LIST[i].My_Last_BetValue = bet_values[i].ToString().Trim(Casino_Config.Inst.trim_char_arry);
                     }
 
                     TxtPlayChips.text = "0";
@@ -595,11 +595,11 @@ public class Lucky12_Manager : MonoBehaviour
             JSONObject objData = new JSONObject();
 
             JSONObject card_details = new JSONObject();
-            JSONObject data = new JSONObject();
-            JSONObject data1 = new JSONObject();
+            JSONObject box_indexes = new JSONObject();
+            JSONObject bet_values = new JSONObject();
 
             Last_BETBOX_LIST.Clear();
-            data.Clear(); data1.Clear();
+            box_indexes.Clear(); bet_values.Clear();
 
             for (int i = 0; i < AllBox_LIST.Count; i++)
             {
@@ -610,8 +610,8 @@ public class Lucky12_Manager : MonoBehaviour
                     card_details.AddField(AllBox_LIST[i].BoxType, int.Parse(AllBox_LIST[i].Txt_MyBet.text));
                     AllBox_LIST[i].My_Last_BetValue = AllBox_LIST[i].Txt_MyBet.text;
                     Last_BETBOX_LIST.Add(AllBox_LIST[i]);
-                    data.Add(i);
-                    data1.Add(AllBox_LIST[i].Txt_MyBet.text);
+                    box_indexes.Add(i);
+                    bet_values.Add(AllBox_LIST[i].Txt_MyBet.text);
                 }
             }
             // An empty JSONObject prints as "null", so nothing is sent when no box holds a bet.
@@ -627,8 +627,8 @@ public class Lucky12_Manager : MonoBehaviour
                 Last_Bet_Amount = int.Parse(TxtPlayChips.text);
 
                 // Stored to this device so the bet can be restored or repeated after a rejoin.
-                PlayerPrefs.SetString("lastChips12card_data", data.ToString());
-                PlayerPrefs.SetString("lastBet12card_data", data1.ToString());
+                PlayerPrefs.SetString("lastChips12card_data", box_indexes.ToString());
+                PlayerPrefs.SetString("lastBet12card_data", bet_values.ToString());
                 PlayerPrefs.SetString("lastWining12card", WinCard);
 
                 BetPlaced = true;
