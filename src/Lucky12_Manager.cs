@@ -520,12 +520,9 @@ public class Lucky12_Manager : MonoBehaviour
             {
                 AllBox_LIST[i].IM_DOUBLE();
             }
-            int total = int.Parse(TxtPlayChips.text);
-            int val1 = int.Parse(TxtPlayChips.text);
             // The play total is simply doubled here, separately from the per-box doubling in
             // IM_DOUBLE.
-            int val2 = total + val1;
-            TxtPlayChips.text = val2.ToString();
+            TxtPlayChips.text = (int.Parse(TxtPlayChips.text) * 2).ToString();
         }
     }
     public void CLICK_CLEAR()
@@ -648,16 +645,7 @@ public class Lucky12_Manager : MonoBehaviour
     bool CHECK_AC()
     {
         Lucky12_SoundManager.Inst.PlaySFX(0);
-        bool bool_AC = false;
-        if (Toggle_AC.isOn == true)
-        {
-            bool_AC = true;
-        }
-        else
-        {
-            bool_AC = false;
-        }
-        return bool_AC;
+        return Toggle_AC.isOn;
     }
     /// <summary>
     /// Turns board clicking and the clear, repeat, double and bet buttons on or off together; the
