@@ -370,7 +370,7 @@ public class Lucky12_Manager : MonoBehaviour
 
     internal void START_MAIN_TIMER(JSONObject data)
     {
-        Lucky12_Manager.Inst.PLAY_LEBLE_HIDE(false);
+        PLAY_LEBLE_HIDE(false);
         Lucky12_SoundManager.Inst.PlaySFX_SPIN(3);
         // Stops any pending round countdown so it cannot overwrite the admin text while the round
         // is running.
@@ -460,7 +460,7 @@ public class Lucky12_Manager : MonoBehaviour
 
         // Both scale calls find "WinValueBox" by name, so renaming that object breaks the show and
         // hide animations.
-        iTween.ScaleTo(GameObject.Find("WinValueBox").gameObject, iTween.Hash("x", 1f, "y", 1f, "z", 1, "time", 0.5f,
+        iTween.ScaleTo(GameObject.Find("WinValueBox"), iTween.Hash("x", 1f, "y", 1f, "z", 1, "time", 0.5f,
                 "easetype", iTween.EaseType.easeOutExpo));
 
         // A reward of "0" hides the multiplier badge; any other value loads a sprite named after
@@ -477,7 +477,7 @@ public class Lucky12_Manager : MonoBehaviour
     }
     public void ClOSE_SPINED_VALUE()
     {
-        iTween.ScaleTo(GameObject.Find("WinValueBox").gameObject, iTween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.5f,
+        iTween.ScaleTo(GameObject.Find("WinValueBox"), iTween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.5f,
                 "easetype", iTween.EaseType.easeOutExpo));
     }
     internal void WINNING_SCREEN(JSONObject data)
@@ -562,7 +562,7 @@ public class Lucky12_Manager : MonoBehaviour
 
             CLEAR_FOR_NEW_ROUND();
             TakeAnimator.enabled = false;
-            BTN_TAKE.transform.gameObject.GetComponent<Image>().color = Color.white;
+            BTN_TAKE.GetComponent<Image>().color = Color.white;
             BTN_TAKE.transform.localScale = Vector3.one;
         }
     }

@@ -30,7 +30,6 @@ namespace UnityEngine
             Host.Objects.Add(this);
             transform = AddComponent<Transform>();
         }
-        public GameObject gameObject => this;
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this, name = name };
