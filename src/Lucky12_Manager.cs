@@ -724,9 +724,9 @@ public class Lucky12_Manager : MonoBehaviour
     /// <summary>
     /// Passing true hides the play labels by scaling them to zero.
     /// </summary>
-    public void PLAY_LEBLE_HIDE(bool fl)
+    public void PLAY_LEBLE_HIDE(bool hide)
     {
-        if (fl == true)
+        if (hide == true)
         {
             for (int i = 0; i < Play_leble_List.Count; i++)
             {

@@ -54,10 +54,10 @@ public class Lucky12_SoundManager : MonoBehaviour
         SFXAdio_spin.clip = SFX[clipID];
         SFXAdio_spin.Play();
     }
-    internal void MuteUnmuteAudio(bool tag)
+    internal void MuteUnmuteAudio(bool mute)
     {
-        BGAudio.mute = tag;
-        SFXAudio.mute = tag;
-        SFXAdio_spin.mute = tag;
+        BGAudio.mute = mute;
+        SFXAudio.mute = mute;
+        SFXAdio_spin.mute = mute;
     }
 }
